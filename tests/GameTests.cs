@@ -75,7 +75,7 @@ public class GameTests {
 		Throw(Xtra);
 		Do("wait 2");
 		Assert.Equal(10, ScoreDisplayer.ballsLeftCount);
-		Assert.Contains("\"Dodatkowy Rzut\"", screen);
+		Assert.Contains("message at 320 795 \"Dodatkowy Rzut\"", screen);
 		Assert.Contains("popupExtraBall(Clone)", screen);
 	}
 
@@ -85,7 +85,7 @@ public class GameTests {
 		Throw(Force);
 		Do("wait 2");
 		Assert.Equal(1, GameController.ForceBallCount);
-		Assert.Contains("\"Spejson Ball\"", screen);
+		Assert.Contains("message at 320 795 \"Spejson Ball\"", screen);
 		Assert.Contains("popupForceBall(Clone)", screen);
 		Throw(Can);
 		Assert.Equal(0, GameController.ForceBallCount);
@@ -156,6 +156,7 @@ public class GameTests {
 		Assert.DoesNotContain("Resume at", screen);
 		Click("Pause");
 		Assert.True(GameController.GamePaused);
+		Assert.Equal(0f, Time.timeScale);
 		Do("wait 1.5", "key Escape");
 		Assert.False(GameController.GamePaused);
 	}
@@ -291,6 +292,7 @@ public class GameTests {
 		Do("key G");
 		Assert.True(File.Exists("ScreenShot-640X1136-0.png"));
 		int taken = PlayerPrefs.GetInt("number");
+		Assert.True(taken > 0);
 		Do("key G");
 		Assert.True(File.Exists($"ScreenShot-640X1136-{taken}.png"));
 	}
