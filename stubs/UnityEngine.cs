@@ -484,14 +484,14 @@ public static class Host {
 		Time.deltaTime = dt * Time.timeScale;
 		Time.time += Time.deltaTime;
 		Physics.Step(Time.deltaTime);
-		if (Input.GetKeyDown(KeyCode.Mouse0) && Camera.main && Physics.Raycast(Camera.main.ScreenPointToRay(Input.mousePosition), out var hit, 1000))
+		var cam = Camera.main;
+		if (Input.GetKeyDown(KeyCode.Mouse0) && cam && Physics.Raycast(cam.ScreenPointToRay(Input.mousePosition), out var hit, 1000))
 			hit.collider.gameObject.SendMessage("OnMouseDown");
 		foreach (var b in Running()) if (!b.started && Ready(b)) { b.started = true; Send(b, "Start"); }
 		foreach (var b in Running()) if (b.started && Ready(b)) Send(b, "Update");
 		foreach (var i in invokes.ToArray()) if (Time.time >= i.at) { invokes.Remove(i); Send(i.owner, i.method); }
 		foreach (var r in routines.ToArray()) if (Time.time >= r.at) Step(r);
 		foreach (var b in Running()) if (b.started && Ready(b)) Send(b, "LateUpdate");
-		var cam = Camera.main;
 		foreach (var g in objects.ToArray()) {
 			var r = g.renderer;
 			if (!r) continue;
