@@ -174,7 +174,7 @@ public class BallControl : MonoBehaviour {
 			
 			StartCoroutine("slowTimeAndReset");
 			
-			GameObject e = (GameObject)Instantiate(effect[UnityEngine.Random.Range(0,effect.Length-1)], c.contacts[0].point,  go.transform.rotation);
+			GameObject e = (GameObject)Instantiate(effect[UnityEngine.Random.Range(0,effect.Length)], c.contacts[0].point,  go.transform.rotation);
 			Destroy(e,0.6f);
 			
 			GameController.showBallVelocity = true;
@@ -223,7 +223,7 @@ public class BallControl : MonoBehaviour {
 				"islocal", true,
 				"delay", 0.03f
 				));
-			Instantiate(exPlosionParticle[UnityEngine.Random.Range(0,exPlosionParticle.Length-1)], c.contacts[0].point, Quaternion.identity);
+			Instantiate(exPlosionParticle[UnityEngine.Random.Range(0,exPlosionParticle.Length)], c.contacts[0].point, Quaternion.identity);
 			
 			// Slow motion is skipped for one second after an explosion.
 			lastExplosionTime = Time.timeSinceLevelLoad;
@@ -337,10 +337,10 @@ removeTween();
 		if((Time.timeSinceLevelLoad - lastExplosionTime)>1){
 			
 			// About half the time, and never for a force ball. WaitForSeconds uses scaled time, so
-			// 0.5 s at 1.4x lasts about 0.36 s in real time.
+			// 0.5 s at 0.4x lasts about 1.25 s in real time.
 			if(UnityEngine.Random.Range(-2f,2f)>0 && !ballMoveScript.isForceBall){
 			
-			Time.timeScale = 1.4f;
+			Time.timeScale = slowTimeValue;
 			
 			yield return new WaitForSeconds(0.5f);
 			

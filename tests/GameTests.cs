@@ -74,9 +74,10 @@ public class GameTests {
 		Start("endless");
 		Throw(Xtra);
 		Do("wait 2");
-		Assert.Equal(10, ScoreDisplayer.ballsLeftCount);
 		Assert.Contains("message at 320 795 \"Dodatkowy Rzut\"", screen);
 		Assert.Contains("popupExtraBall(Clone)", screen);
+		Do("wait 1");
+		Assert.Equal(10, ScoreDisplayer.ballsLeftCount);
 	}
 
 	[Fact]
@@ -131,7 +132,7 @@ public class GameTests {
 	public void NextBallGrowsInAfterAHitWithOneBallFewer() {
 		Start("endless");
 		Throw(LastCan);
-		Do("wait 2");
+		Do("wait 3");
 		Assert.Equal(9, ScoreDisplayer.ballsLeftCount);
 		var next = Host.objects.First(g => g.name.StartsWith("Ball - ") && g.name.EndsWith("(Clone)"));
 		Assert.Equal(new Vector3(0, 1.5f, -10), next.transform.position);
@@ -235,7 +236,7 @@ public class GameTests {
 		Start("level-9");
 		foreach (var can in new[] { Xtra, Can, Force, Explosive, LastCan, PlatformCan }) {
 			Throw(can);
-			Do("wait 2");
+			Do("wait 3");
 		}
 		Do("wait 4");
 		Assert.Contains("\"Nice\"", screen);
