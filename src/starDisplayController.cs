@@ -7,13 +7,14 @@ public class starDisplayController : MonoBehaviour {
 	public GameObject ButtonGroup;
 	
 	/// <summary>
-	/// Stores each star's editor scale and then hides it at zero. originalScale needs at least as
-	/// many slots as starObjs.
+	/// Stores each star's editor scale on the first enable and then hides it at zero. originalScale
+	/// needs at least as many slots as starObjs.
 	/// </summary>
 	void OnEnable () {
 		int i=0;
 		foreach(GameObject stars in starObjs){
-			originalScale[i] = stars.transform.localScale;
+			if(originalScale[i].magnitude == 0)
+				originalScale[i] = stars.transform.localScale;
 			i++;
 			stars.transform.localScale = Vector3.zero;
 		}
