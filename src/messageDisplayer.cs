@@ -31,13 +31,13 @@ public class messageDisplayer : MonoBehaviour {
 		messageDisplayerShadowTextMesh.text = message;
 		sliderParent.localPosition = tweenStartPosition;
 		
-		yield return new WaitForSeconds(0.2f);
+		yield return new WaitForSecondsRealtime(0.2f);
 		iTween.MoveTo(sliderParent.gameObject , iTween.Hash("position" , tweenShowPosition , "ignoretimescale" , true , "time" , 0.5f , "easetype" , iTween.EaseType.easeInBack , "islocal" , true));
 		
-		yield return new WaitForSeconds(2f);
+		yield return new WaitForSecondsRealtime(2f);
 		iTween.MoveTo(sliderParent.gameObject , iTween.Hash("position" , tweenEndPosition , "ignoretimescale" , true , "time" , 0.2f , "easetype" , iTween.EaseType.easeInOutBack , "islocal" , true));
 		
-		yield return new WaitForSeconds(1f);
+		yield return new WaitForSecondsRealtime(1f);
 		gameObject.SetActive(false);
 	
 	}

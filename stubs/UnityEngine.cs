@@ -165,6 +165,10 @@ public class WaitForSeconds {
 	public WaitForSeconds(float seconds) => this.seconds = seconds;
 }
 
+public class WaitForSecondsRealtime : WaitForSeconds {
+	public WaitForSecondsRealtime(float seconds) : base(seconds) { }
+}
+
 // Position and scale are plain: a child sits at its parent's position plus its localPosition, no parent
 // rotation or scale applies, and rotation is kept as Euler angles.
 public class Transform : Component {
@@ -377,7 +381,7 @@ public static class Physics {
 }
 
 public static class Time {
-	public static float timeScale = 1, deltaTime, unscaledDeltaTime;
+	public static float timeScale = 1, deltaTime, unscaledDeltaTime, realtimeSinceStartup;
 	internal static float time, levelStart;
 	public static float timeSinceLevelLoad => time - levelStart;
 }
@@ -477,10 +481,12 @@ public static class Host {
 		public MonoBehaviour owner;
 		public IEnumerator it;
 		public float at;
+		public bool real;
 	}
 
 	public static void Frame(float dt) {
 		Time.unscaledDeltaTime = dt;
+		Time.realtimeSinceStartup += dt;
 		Time.deltaTime = dt * Time.timeScale;
 		Time.time += Time.deltaTime;
 		Physics.Step(Time.deltaTime);
@@ -490,7 +496,7 @@ public static class Host {
 		foreach (var b in Running()) if (!b.started && Ready(b)) { b.started = true; Send(b, "Start"); }
 		foreach (var b in Running()) if (b.started && Ready(b)) Send(b, "Update");
 		foreach (var i in invokes.ToArray()) if (Time.time >= i.at) { invokes.Remove(i); Send(i.owner, i.method); }
-		foreach (var r in routines.ToArray()) if (Time.time >= r.at) Step(r);
+		foreach (var r in routines.ToArray()) if ((r.real ? Time.realtimeSinceStartup : Time.time) >= r.at) Step(r);
 		foreach (var b in Running()) if (b.started && Ready(b)) Send(b, "LateUpdate");
 		foreach (var g in objects.ToArray()) {
 			var r = g.renderer;
@@ -550,7 +556,8 @@ public static class Host {
 		if (!r.owner || !r.owner.gameObject.activeInHierarchy) return;
 		try { if (!r.it.MoveNext()) return; }
 		catch (Exception e) { Console.WriteLine($"{e.GetType().Name} in {r.owner.GetType().Name}: {e.Message}"); return; }
-		r.at = Time.time + (r.it.Current is WaitForSeconds w ? w.seconds : 0);
+		r.real = r.it.Current is WaitForSecondsRealtime;
+		r.at = (r.real ? Time.realtimeSinceStartup : Time.time) + (r.it.Current is WaitForSeconds w ? w.seconds : 0);
 		routines.Add(r);
 	}
 
