@@ -3,9 +3,15 @@ using UnityEngine;
 public class takeScreenShot : MonoBehaviour {
 
 	private string resolution;
+	static takeScreenShot kept;
 	
 	void Start () {
 		// Kept across scene loads, so the G key works in every scene.
+		if(kept){
+			Destroy(gameObject);
+			return;
+		}
+		kept = this;
 		DontDestroyOnLoad(gameObject);
 	}
 	
