@@ -481,7 +481,8 @@ public static class Host {
 		public MonoBehaviour owner;
 		public IEnumerator it;
 		public float at;
-		public bool real;
+		// A WaitForSecondsRealtime counts unscaled time; every other wait counts scaled time.
+		public float clock => it.Current is WaitForSecondsRealtime ? Time.realtimeSinceStartup : Time.time;
 	}
 
 	public static void Frame(float dt) {
@@ -496,7 +497,7 @@ public static class Host {
 		foreach (var b in Running()) if (!b.started && Ready(b)) { b.started = true; Send(b, "Start"); }
 		foreach (var b in Running()) if (b.started && Ready(b)) Send(b, "Update");
 		foreach (var i in invokes.ToArray()) if (Time.time >= i.at) { invokes.Remove(i); Send(i.owner, i.method); }
-		foreach (var r in routines.ToArray()) if ((r.real ? Time.realtimeSinceStartup : Time.time) >= r.at) Step(r);
+		foreach (var r in routines.ToArray()) if (r.clock >= r.at) Step(r);
 		foreach (var b in Running()) if (b.started && Ready(b)) Send(b, "LateUpdate");
 		foreach (var g in objects.ToArray()) {
 			var r = g.renderer;
@@ -556,8 +557,7 @@ public static class Host {
 		if (!r.owner || !r.owner.gameObject.activeInHierarchy) return;
 		try { if (!r.it.MoveNext()) return; }
 		catch (Exception e) { Console.WriteLine($"{e.GetType().Name} in {r.owner.GetType().Name}: {e.Message}"); return; }
-		r.real = r.it.Current is WaitForSecondsRealtime;
-		r.at = (r.real ? Time.realtimeSinceStartup : Time.time) + (r.it.Current is WaitForSeconds w ? w.seconds : 0);
+		r.at = r.clock + (r.it.Current is WaitForSeconds w ? w.seconds : 0);
 		routines.Add(r);
 	}
 
