@@ -151,7 +151,7 @@ public class UIControl : MonoBehaviour {
 				bestScore = ScoreDisplayer.pointsGainedCount;
 			}
 			bestScoreTextMesh.text = ""+bestScore;
-			currentScoreTextMesh.text = "" + Mathf.RoundToInt(ScoreDisplayer.pointsGainedCount);
+			currentScoreTextMesh.text = "" + ScoreDisplayer.pointsGainedCount;
 			iTween.MoveTo(finalScoreCard , iTween.Hash("position" , Vector3.zero , "ignoretimescale" , true ,"time" , 1.2f , "easetype" , iTween.EaseType.easeInOutBack , "delay" , 0.5f));
 		}else{
 			iTween.MoveTo(leveScoreCard , iTween.Hash("position" , Vector3.zero , "ignoretimescale" , true ,"time" , 1f , "easetype" , iTween.EaseType.easeInOutBack , "delay" , 0.9f));
@@ -168,8 +168,7 @@ public class UIControl : MonoBehaviour {
 	
 	
 	void DisplayADs(){
-		AdsManager z = gameObject.GetComponent<AdsManager>();
-		z.ShowAd();
+		gameObject.GetComponent<AdsManager>().ShowAd();
 	}
 	
 	public void OnFinishedAds(){
@@ -234,7 +233,7 @@ public class UIControl : MonoBehaviour {
 		Debug.Log ("punchLevelRankStats");
 		LevelRankStatus.gameObject.SetActive(true);
 		iTween.PunchScale(LevelRankStatus.gameObject,iTween.Hash("amount",new Vector3(0.01f,0.01f,0f),"ignoretimescale",true,"time",1f,"easetype",iTween.EaseType.easeInOutBack));
-		iTween.MoveTo(ButtonGroup_levelMode,iTween.Hash("position",new Vector3(0,0,0),"ignoretimescale",true,"time",0.5f,"easetype",iTween.EaseType.easeOutSine,"islocal",true,"delay",0.4f));
+		iTween.MoveTo(ButtonGroup_levelMode,iTween.Hash("position",Vector3.zero,"ignoretimescale",true,"time",0.5f,"easetype",iTween.EaseType.easeOutSine,"islocal",true,"delay",0.4f));
 	}
 	
 }
