@@ -323,9 +323,7 @@ removeTween();
 	}
 	
 	void removeTween(){
-		iTween[] arrs = gameObject.GetComponents<iTween>();
-
-        foreach(iTween component in arrs){
+        foreach(iTween component in gameObject.GetComponents<iTween>()){
 			
 			Destroy(component);
 			
