@@ -115,9 +115,9 @@ public class ballMover : MonoBehaviour {
 		
 		canMove=false;
 		isMoving = false;
-		string filteredName = incoming.collider.name;
+		string hitName = incoming.collider.name;
 		
-		if(filteredName.Contains("wall") || filteredName.Contains("iron")){
+		if(hitName.Contains("wall") || hitName.Contains("iron")){
 			// The wall sound plays at most once per second.
 			if(Time.timeSinceLevelLoad - lastPlayedTime > 1){
 				audio.clip=wallHit;

@@ -58,9 +58,9 @@ public class canPointsAdder : MonoBehaviour {
 		if(pointsAdded){
 			Destroy (gameObject,2);
 		}else{
-			float translateY = canTransform.localPosition.y;
+			float localY = canTransform.localPosition.y;
 			// A can counts as fallen once its local Y leaves the range 2.5–12.
-			if(translateY>12f || translateY<2.5f){
+			if(localY>12f || localY<2.5f){
 				addPoints();
 			}
 		}
@@ -73,9 +73,9 @@ public class canPointsAdder : MonoBehaviour {
 			
 			rigidbody.AddForce(collidedObj.transform.forward*20);
 			
-			iTween iTs= gameObject.GetComponent<iTween>();
-			if(iTs){
-				Destroy(iTs);
+			iTween tween= gameObject.GetComponent<iTween>();
+			if(tween){
+				Destroy(tween);
 			}
 			
 		}else if(collidedObj.gameObject.tag.Contains("SideObj")){

@@ -12,11 +12,11 @@ public class starDisplayController : MonoBehaviour {
 	/// </summary>
 	void OnEnable () {
 		int i=0;
-		foreach(GameObject stars in starObjs){
+		foreach(GameObject star in starObjs){
 			if(originalScale[i].magnitude == 0)
-				originalScale[i] = stars.transform.localScale;
+				originalScale[i] = star.transform.localScale;
 			i++;
-			stars.transform.localScale = Vector3.zero;
+			star.transform.localScale = Vector3.zero;
 		}
 	}
 	
